@@ -170,8 +170,8 @@ public class GameManager : MonoBehaviour
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
-		// The name has second resolution, so two captures in the same second get the same name.
-		string fileName = productName + "_"+ System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png";
+		// The name has millisecond resolution; two captures are at least a frame apart.
+		string fileName = productName + "_"+ System.DateTime.Now.ToString("yyyy-MM-dd-HHmmssfff") + ".png";
 
 		string path =Application.persistentDataPath;
 		string writeDestination = path + "/" + fileName;

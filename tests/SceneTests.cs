@@ -36,11 +36,11 @@ public class SceneTests
 	{
 		StringWriter console = new();
 		Console.SetOut(console);
-		GameManager manager = Scene.Play("open", "0", "capture");
+		GameManager manager = Scene.Play("open", "0", "capture", "capture");
 		string[] pngs = Regex.Matches(console.ToString(), "Sound: shutter\nCapture image at (/mnt/sdcard/Pictures/Gallery_.+)").Select(toast => toast.Groups[1].Value).ToArray();
 		int[] widths = pngs.Select(png => SixLabors.ImageSharp.Image.Identify(png).Width).ToArray();
 		Array.ForEach(pngs, File.Delete);
-		Assert.Equal(new[] { Screen.width }, widths);
+		Assert.Equal(new[] { Screen.width, Screen.width }, widths);
 		Assert.All(manager.switchoffObjects, button => Assert.True(button.activeSelf));
 	}
 }
