@@ -170,6 +170,7 @@ public class GameManager : MonoBehaviour
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy (screenTexture);
 		// The name has millisecond resolution; two captures are at least a frame apart.
 		string fileName = productName + "_"+ System.DateTime.Now.ToString("yyyy-MM-dd-HHmmssfff") + ".png";
 

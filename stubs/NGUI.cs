@@ -11,7 +11,8 @@ public class UIDragDropItem : MonoBehaviour
 	{
 		if (enabled)
 		{
-			transform.localPosition += new Vector3(delta.x, delta.y, 0);
+			transform.localPosition.x += delta.x;
+			transform.localPosition.y += delta.y;
 		}
 	}
 }

@@ -6,10 +6,7 @@ using SixLabors.ImageSharp;
 namespace UnityEngine;
 
 public record struct Vector2(float x, float y);
-public record struct Vector3(float x, float y, float z)
-{
-	public static Vector3 operator + (Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
-}
+public record struct Vector3(float x, float y, float z);
 
 public record struct Color(float r, float g, float b, float a)
 {
@@ -33,6 +30,8 @@ public class Object
 		copy.transform.position = position;
 		return copy;
 	}
+
+	public static void Destroy(Object obj) { }
 }
 
 public class GameObject : Object
@@ -96,7 +95,7 @@ public class AudioSource : Component
 }
 
 // No renderer: the screen read stays blank.
-public class Texture2D
+public class Texture2D : Object
 {
 	Image image;
 	public Texture2D(int width, int height, TextureFormat format, bool mipChain) => image = new Image<SixLabors.ImageSharp.PixelFormats.Rgb24>(width, height);
